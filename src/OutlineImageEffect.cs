@@ -1,0 +1,23 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class OutlineImageEffect : SceneViewFilter
+{
+    public Material outlineMaterial;
+
+    [ImageEffectOpaque]
+    void OnRenderImage(RenderTexture src, RenderTexture dest)
+    {
+        // With no material assigned the effect does nothing, so nothing is written to dest this
+        // frame.
+        if (outlineMaterial == null)
+        {
+            return;
+        }
+
+        // The outline shader samples the depth texture, so depth rendering is enabled on the main
+        // camera before the blit.
+        Camera.main.depthTextureMode = DepthTextureMode.Depth;
+        Graphics.Blit(src, dest, outlineMaterial);
+    }
+}
