@@ -275,11 +275,11 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static int frameCount;
         internal static int fixedFrameCount;
         internal static bool inFixedStep;
         private const float frameStep = 1f / 60f;
 
+        public static int frameCount { get; internal set; }
         public static float fixedDeltaTime => 0.02f;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameStep;
         public static float time => inFixedStep ? fixedFrameCount * fixedDeltaTime : frameCount * frameStep;
