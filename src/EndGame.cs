@@ -61,6 +61,8 @@ public class EndGame : MonoBehaviour
         if(life < 0f)
         {
             GameOver(false);
+            // Once is enough: the fade of a second GameOver would hold the vignette back.
+            enabled = false;
         }
 
         OnLifeUpdate.Invoke(life / totalLife);

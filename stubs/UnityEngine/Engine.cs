@@ -220,6 +220,7 @@ namespace UnityEngine
                 v.destroyed = true;
                 if (v is GameObject o)
                 {
+                    o.components.ForEach(c => c.destroyed = true);
                     objects.Remove(o);
                     if (o.transform.parent != null && !o.transform.parent.gameObject.destroyed)
                     {
