@@ -354,7 +354,7 @@ public class JobTests
         World.Run(0.2f);
         VibrationHandler.Vibrate(0.2f, 4f, 3f);
         Assert.Equal(3f, GamePad.RightMotor[0]);
-        World.Run(0.3f);
+        World.Run(0.25f);
         Assert.Equal(0f, GamePad.LeftMotor[0]);
 
         GameObject mainCamera = Camera.main.gameObject;
