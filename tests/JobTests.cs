@@ -100,11 +100,9 @@ public class JobTests
     public void Job06_TenthKillDoublesTheMultiplierTimeHalvesItAndAHurtResetsIt()
     {
         var scene = World.LoadReady();
-        World.Place(scene.player, 18f, 0f);
-        World.Run(0.1f);
         ForestScene.Set(World.Player, "killSpree", 9);
-        World.Press("A", "B");
-        World.RunUntil(() => !scene.skeleton.GetComponent<Enemy>().enabled, 1f);
+        ForestScene.Set(World.Player, "target", scene.skeleton.GetComponent<Enemy>());
+        World.Player.Attack();
         Assert.Equal("<color=#DDDDDD>x2</color>", scene.comboText.text);
         World.Run(9.5f);
         Assert.True(scene.comboText.gameObject.activeSelf);

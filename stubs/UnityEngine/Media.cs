@@ -154,7 +154,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public Material sharedMaterial = new Material();
+        private Material sharedMaterial = new Material();
         private bool ownsMaterial;
 
         /// <summary>

@@ -57,7 +57,6 @@ namespace UnityEngine.Rendering.PostProcessing
     public class PostProcessVolume : MonoBehaviour
     {
         public float weight = 1f;
-        public float priority;
         public PostProcessEffectSettings[] settings;
     }
 
@@ -71,7 +70,6 @@ namespace UnityEngine.Rendering.PostProcessing
         public PostProcessVolume QuickVolume(int layer, float priority, params PostProcessEffectSettings[] settings)
         {
             var volume = new GameObject("Quick Volume", typeof(PostProcessVolume)) { layer = layer }.GetComponent<PostProcessVolume>();
-            volume.priority = priority;
             volume.settings = settings;
             return volume;
         }
