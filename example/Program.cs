@@ -78,7 +78,7 @@ public static class Program
             else if (w[1] == "axis" && w.Length == 4 && (w[2] == "Horizontal" || w[2] == "Vertical") && float.TryParse(w[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
             {
                 string axis = w[2];
-                events.Add((time, () => Input.SetAxis(axis, value)));
+                events.Add((time, () => (axis == "Vertical" ? GamePad.LeftStickY : GamePad.LeftStickX)[0] = value));
             }
             else if ((w[1] == "press" || w[1] == "release") && pad >= 0 && "ABXY".Contains(w[2]) && w[2].Length == 1)
             {

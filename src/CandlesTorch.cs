@@ -21,7 +21,7 @@ public class CandlesTorch : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        variation = Random.Range(-0.8f, 0.8f);
+        variation = Random.Range(-maxVariation, maxVariation);
         lightCandle.intensity = lightCandle.intensity + variation;
         // A starting intensity outside the range is pulled into it on the first frame.
         lightCandle.intensity = Mathf.Clamp(lightCandle.intensity, minIntensity, maxIntensity);

@@ -61,8 +61,6 @@ public class EndGame : MonoBehaviour
         if(life < 0f)
         {
             GameOver(false);
-            // Once is enough: the fade of a second GameOver would hold the vignette back.
-            enabled = false;
         }
 
         OnLifeUpdate.Invoke(life / totalLife);
@@ -95,6 +93,9 @@ public class EndGame : MonoBehaviour
     public void GameOver(bool fromDeath)
     {
         Ready = false;
+        // The countdown stops, so it cannot end the run a second time: the fade of a second
+        // GameOver would hold the vignette back.
+        enabled = false;
         // When fromDeath is false, the city camera is shown again; otherwise the current view is
         // kept.
         StartCoroutine(FadeScreen(fromDeath));
@@ -116,6 +117,8 @@ public class EndGame : MonoBehaviour
         if (Ready)
         {
             Ready = false;
+            // The countdown stops, so it cannot run out during the win sequence.
+            enabled = false;
             StartCoroutine(FadeWinScreen());
         }
     }

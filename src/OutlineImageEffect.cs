@@ -8,10 +8,10 @@ public class OutlineImageEffect : SceneViewFilter
     [ImageEffectOpaque]
     void OnRenderImage(RenderTexture src, RenderTexture dest)
     {
-        // With no material assigned the effect does nothing, so nothing is written to dest this
-        // frame.
+        // With no material assigned the image is copied through unchanged.
         if (outlineMaterial == null)
         {
+            Graphics.Blit(src, dest);
             return;
         }
 

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using XInputDotNetPure;
 
 /// <summary>
 /// Handles movement, aiming a dash at enemies whose button sequence matches, scoring, the combo
@@ -148,7 +149,9 @@ public class PlayerController : MonoBehaviour
     {
         if (controller.isGrounded && playerState == PlayerState.IDLE)
         {
-            velocity = new Vector3(Input.GetAxis("Vertical"), 0.0f, -Input.GetAxis("Horizontal"));
+            // Each player walks with the left stick of its own pad.
+            GamePadThumbSticks.StickValue stick = GamePad.GetState((PlayerIndex)playerId).ThumbSticks.Left;
+            velocity = new Vector3(stick.Y, 0.0f, -stick.X);
             velocity = velocity * speed;
         }
         velocity.y -= gravity * Time.deltaTime;

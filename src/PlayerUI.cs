@@ -39,13 +39,13 @@ public class PlayerUI : MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        // Every UI panel subscribes to the events of every existing controller, so all panels show
-        // whichever player fires last. PlayerController.Awake must have run first.
+        // Each UI panel subscribes to the events of its own player's controller only.
+        // PlayerController.Awake must have run first.
         for (int i = 0; i < 4; i++)
         {
             PlayerController controller = PlayerController.Instances[i];
 
-            if (controller != null)
+            if (i == playerIndex && controller != null)
             {
                 controller.OnScoreEvent += OnScoreUpdate;
                 controller.OnComboEvent += OnComboUpdate;

@@ -54,10 +54,11 @@ public class VibrationHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Turns the motors off so the pad does not keep rumbling after a routine is cut short.
+    /// Turns the motors off and clears the flag, so neither stays on after a routine is cut short.
     /// </summary>
     private void OnDisable()
     {
+        IsRoutineVibrating = false;
         GamePad.SetVibration(PlayerIndex.One, 0f, 0f);
     }
 }

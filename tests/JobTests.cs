@@ -18,7 +18,7 @@ public class JobTests
     public void Job01_IntroShowsTheCityThenPlayStartsWhenReady()
     {
         var scene = World.Load();
-        Input.SetAxis("Vertical", 1f);
+        GamePad.LeftStickY[0] = 1f;
         World.Run(2.9f);
         Assert.True(scene.cityCamera.activeSelf);
         World.Run(0.2f);
@@ -35,8 +35,8 @@ public class JobTests
     public void Job02_PlayerFollowsTheStickAndFacesTheWayItWalks()
     {
         var scene = World.LoadReady();
-        Input.SetAxis("Vertical", 1f);
-        Input.SetAxis("Horizontal", 1f);
+        GamePad.LeftStickY[0] = 1f;
+        GamePad.LeftStickX[0] = 1f;
         World.Run(1f);
         Vector3 position = scene.player.transform.position;
         World.AssertNear(6f, position.x, 0.2f);
@@ -44,6 +44,14 @@ public class JobTests
         World.AssertNear(0f, position.y);
         World.AssertNear(0.707f, scene.player.transform.forward.x);
         World.AssertNear(-0.707f, scene.player.transform.forward.z);
+
+        // A second player walks with its own pad's stick, and the first does not move with it.
+        var second = World.SecondPlayer(-10f, 0f);
+        GamePad.LeftStickX[0] = GamePad.LeftStickY[0] = 0f;
+        GamePad.LeftStickY[1] = 1f;
+        World.Run(1f);
+        World.AssertNear(position.x, scene.player.transform.position.x);
+        World.AssertNear(-4f, second.transform.position.x, 0.2f);
     }
 
     [Fact]
@@ -183,6 +191,10 @@ public class JobTests
         World.Run(0.1f);
         Assert.Equal(0, World.Player.life);
         Assert.False(EndGame.Ready);
+        // The countdown is over too: running out now does not end the run a second time.
+        ForestScene.Set(scene.city.GetComponent<EndGame>(), "life", 0.1f);
+        World.Run(0.2f);
+        Assert.False(scene.cityCamera.activeSelf);
         World.Run(5f);
         Assert.Equal(1f, World.Get<PostProcessVolume>(scene.city.GetComponent<EndGame>(), "volume").weight);
         Assert.True(World.RunUntil(() => World.Scene != scene, 4f));
@@ -258,8 +270,10 @@ public class JobTests
         Assert.False(scene.themes[2].enabled);
         Assert.True(World.RunUntil(() => scene.themes[2].enabled, 4f));
         Assert.True(scene.cityCamera.activeSelf);
-        World.Run(6f);
         var endGame = scene.city.GetComponent<EndGame>();
+        ForestScene.Set(endGame, "life", 0.1f);
+        World.Run(6f);
+        Assert.False(scene.themes[3].enabled);
         Assert.True(World.Get<Light>(endGame, "sunLight").intensity > 1f);
         Assert.NotEqual(default, World.Get<Renderer>(endGame, "bossRenderer").material.GetColor("_EmissionColor"));
         Assert.True(World.RunUntil(() => World.Scene != scene, 18f));
@@ -268,7 +282,15 @@ public class JobTests
     [Fact]
     public void Job14_PlayerUIShowsScoreComboHeartsCityAndDistance()
     {
-        var scene = World.LoadReady();
+        var scene = World.Load();
+        var second = World.SecondPlayer(-10f, 0f);
+        World.RunUntil(() => EndGame.Ready, 14f);
+        // The panel shows its own player: a second player's multiplier goes to that player's own.
+        int secondMultiplier = 1;
+        second.OnComboEvent += multiplier => secondMultiplier = multiplier;
+        second.IncreaseMultiplier();
+        Assert.Equal(2, secondMultiplier);
+        Assert.False(scene.comboText.gameObject.activeSelf);
         ForestScene.Set(World.Player, "target", scene.skeleton.GetComponent<Enemy>());
         World.Player.Attack();
         Assert.Equal("100", scene.scoreText.text);

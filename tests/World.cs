@@ -26,6 +26,7 @@ public static class World
         {
             GamePad.Connected[i] = i == 0;
             GamePad.Held[i].Clear();
+            GamePad.LeftStickX[i] = GamePad.LeftStickY[i] = 0f;
             GamePad.SetVibration((PlayerIndex)i, 0f, 0f);
         }
         ForestScene.Register();
@@ -77,6 +78,24 @@ public static class World
         Run(0.1f);
         GamePad.Held[0].Clear();
         Engine.Frame();
+    }
+
+    /// <summary>
+    /// Adds a second player, who plays with pad two, before the scene's first Start.
+    /// </summary>
+    public static PlayerController SecondPlayer(float x, float z)
+    {
+        var second = new GameObject("Player 2");
+        second.SetActive(false);
+        second.AddComponent<CharacterController>();
+        second.AddComponent<SphereCollider>().isTrigger = true;
+        var player = second.AddComponent<PlayerController>();
+        ForestScene.Set(player, "playerId", 1);
+        new GameObject("Model", typeof(Animator)).transform.SetParent(second.transform);
+        Place(second, x, z);
+        second.SetActive(true);
+        GamePad.Connected[1] = true;
+        return player;
     }
 
     public static void Place(GameObject target, float x, float z) => target.transform.position = new Vector3(x, 0f, z);

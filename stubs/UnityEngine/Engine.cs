@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop, scenes, time, input, layers and log, holding only
+// Stand-in for the Unity engine's player loop, scenes, time, layers and log, holding only
 // the members that the game and its host call. Engine is the host's side of it: the program that
 // stands where the engine would declares the game's layers and scenes, makes prefabs and runs
 // frames. Nothing is drawn and nothing is read from the keyboard or from asset files; time is
@@ -61,7 +61,6 @@ namespace UnityEngine
             Unload();
             sceneName = sceneToLoad = null;
             Time.frameCount = Time.fixedFrameCount = 0;
-            Input.axes.Clear();
             Random.InitState(1);
         }
 
@@ -284,19 +283,6 @@ namespace UnityEngine
         public static float fixedDeltaTime => 0.02f;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameStep;
         public static float time => inFixedStep ? fixedFrameCount * fixedDeltaTime : frameCount * frameStep;
-    }
-
-    public static class Input
-    {
-        // In place of the keyboard and the sticks, the host sets each axis.
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-
-        public static void SetAxis(string axisName, float value)
-        {
-            axes[axisName] = value;
-        }
-
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0f;
     }
 
     public struct LayerMask

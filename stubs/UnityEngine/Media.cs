@@ -123,7 +123,7 @@ namespace UnityEngine
         /// <summary>
         /// Draws nothing: the renderer is not rebuilt.
         /// </summary>
-        public static void Blit(RenderTexture source, RenderTexture dest, Material mat)
+        public static void Blit(RenderTexture source, RenderTexture dest, Material mat = null)
         {
         }
     }
