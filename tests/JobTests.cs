@@ -46,7 +46,7 @@ public class JobTests
         World.AssertNear(-0.707f, scene.player.transform.forward.z);
 
         // A second player walks with its own pad's stick, and the first does not move with it.
-        var second = World.SecondPlayer(-10f, 0f);
+        var second = World.SecondPlayer();
         GamePad.LeftStickX[0] = GamePad.LeftStickY[0] = 0f;
         GamePad.LeftStickY[1] = 1f;
         World.Run(1f);
@@ -283,7 +283,7 @@ public class JobTests
     public void Job14_PlayerUIShowsScoreComboHeartsCityAndDistance()
     {
         var scene = World.Load();
-        var second = World.SecondPlayer(-10f, 0f);
+        var second = World.SecondPlayer();
         World.RunUntil(() => EndGame.Ready, 14f);
         // The panel shows its own player: a second player's multiplier goes to that player's own.
         int secondMultiplier = 1;

@@ -81,9 +81,9 @@ public static class World
     }
 
     /// <summary>
-    /// Adds a second player, who plays with pad two, before the scene's first Start.
+    /// Adds a second player at (-10, 0), who plays with pad two. Panels that start after it see it.
     /// </summary>
-    public static PlayerController SecondPlayer(float x, float z)
+    public static PlayerController SecondPlayer()
     {
         var second = new GameObject("Player 2");
         second.SetActive(false);
@@ -92,7 +92,7 @@ public static class World
         var player = second.AddComponent<PlayerController>();
         ForestScene.Set(player, "playerId", 1);
         new GameObject("Model", typeof(Animator)).transform.SetParent(second.transform);
-        Place(second, x, z);
+        Place(second, -10f, 0f);
         second.SetActive(true);
         GamePad.Connected[1] = true;
         return player;
