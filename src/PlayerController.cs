@@ -196,7 +196,7 @@ public class PlayerController : MonoBehaviour
 
         if (timeBeforeInput <= 0 && pressedInput.Count > 0)
         {   
-            List<Enemy> onSamePos = new List<Enemy>();
+            List<Enemy> matchingEnemies = new List<Enemy>();
             int failCount = 0;
 
             foreach (Enemy enemy in enemyInRange)
@@ -205,7 +205,7 @@ public class PlayerController : MonoBehaviour
 
                 if (res == Enemy.AttackCheck.SUCCESS)
                 {
-                    onSamePos.Add(enemy);
+                    matchingEnemies.Add(enemy);
                 }
                 else if (res == Enemy.AttackCheck.FAILED)
                 {
@@ -215,7 +215,7 @@ public class PlayerController : MonoBehaviour
             }
 
             // Do not trigger attack
-            if (onSamePos.Count == 0)
+            if (matchingEnemies.Count == 0)
             {
                 if (enemyInRange.Count == 0)
                 {
@@ -233,16 +233,16 @@ public class PlayerController : MonoBehaviour
             bool failedKill = false;
             // Some enemy rejected the input and none accepted it, so the player still dashes, at
             // the closest enemy in range, and is hurt on arrival.
-            if (onSamePos.Count == 0 && enemyInRange.Count > 0 && failCount > 0)
+            if (matchingEnemies.Count == 0 && enemyInRange.Count > 0 && failCount > 0)
             {
                 failedKill = true;
             }
 
             float minDist = float.MaxValue;
-            Enemy closerEnemy = null;
-            List<Enemy> onTestList = failedKill == true ? enemyInRange : onSamePos;
+            Enemy closestEnemy = null;
+            List<Enemy> candidates = failedKill ? enemyInRange : matchingEnemies;
 
-            foreach (Enemy enemy in onTestList)
+            foreach (Enemy enemy in candidates)
             {
                 Vector2 playerPos = new Vector2(transform.position.x, transform.position.z);
                 Vector2 enemyPos = new Vector2(enemy.transform.position.x, enemy.transform.position.z);
@@ -251,13 +251,13 @@ public class PlayerController : MonoBehaviour
 
                 if (dist < minDist)
                 {
-                    closerEnemy = enemy;
+                    closestEnemy = enemy;
                     minDist = dist;
                 }
             }
 
             pressedInput.Clear();
-            StartCoroutine(DashEnemy(closerEnemy, failedKill));
+            StartCoroutine(DashEnemy(closestEnemy, failedKill));
         }
 
     }
