@@ -70,12 +70,12 @@ public class PlayerUI : MonoBehaviour
         // the defaults, a distance of 260 gives (260-20)/480 = 0.5.
         float t = Mathf.Clamp01((distanceFromCity - minDistance) / (maxDistance - minDistance));
 
-        float xUn = ((RectTransform)playerIcon.rectTransform.parent).sizeDelta.x;
+        float parentWidth = ((RectTransform)playerIcon.rectTransform.parent).sizeDelta.x;
         Vector3 localPos = playerIcon.rectTransform.localPosition;
-        localPos.x = xUn * (1 - t);
+        localPos.x = parentWidth * (1 - t);
         // Recentres the icon on its parent, which has its pivot in the middle, and sits it at a
         // fixed height of 18.5.
-        playerIcon.transform.localPosition = new Vector3(localPos.x - xUn * 0.5f - playerIcon.rectTransform.sizeDelta.x * 0.5f, 18.5f, 0f);
+        playerIcon.transform.localPosition = new Vector3(localPos.x - parentWidth * 0.5f - playerIcon.rectTransform.sizeDelta.x * 0.5f, 18.5f, 0f);
 
 
         distanceCity.fillAmount = (1f - t);
