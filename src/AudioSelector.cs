@@ -18,9 +18,9 @@ public class AudioSelector : MonoBehaviour
         // an unknown key throws KeyNotFoundException.
         clips = new Dictionary<string, AudioClipEntry>();
 
-        foreach (var key in clipsEntry)
+        foreach (var entry in clipsEntry)
         {
-            clips.Add(key.key, key);
+            clips.Add(entry.key, entry);
         }
 
         // The array is not read after this. Lookups go through the dictionary only.
