@@ -12,13 +12,13 @@ public class MoveMiniMonolith : MonoBehaviour
     public GameObject minimonolith4;
     public GameObject minimonolith5;
     public GameObject minimonolith6;
-    private Vector3 position1;
+    private Vector3 pivot;
 
     // Start is called before the first frame update
     void Start()
     {
         // The pivot is cached at start, so moving this object later does not move the pivot.
-        position1 = transform.position;
+        pivot = transform.position;
     }
 
     // Update is called once per frame
@@ -27,27 +27,27 @@ public class MoveMiniMonolith : MonoBehaviour
         // Slots left unassigned in the inspector are skipped.
         if (minimonolith1 != null)
         {
-            minimonolith1.transform.RotateAround(position1, Vector3.up, 50 * Time.deltaTime);
+            minimonolith1.transform.RotateAround(pivot, Vector3.up, 50 * Time.deltaTime);
         }
         if (minimonolith2 != null)
         {
-            minimonolith2.transform.RotateAround(position1, Vector3.up, -30 * Time.deltaTime);
+            minimonolith2.transform.RotateAround(pivot, Vector3.up, -30 * Time.deltaTime);
         }
         if (minimonolith3 != null)
         {
-            minimonolith3.transform.RotateAround(position1, Vector3.up, 40 * Time.deltaTime);
+            minimonolith3.transform.RotateAround(pivot, Vector3.up, 40 * Time.deltaTime);
         }
         if (minimonolith4 != null)
         {
-            minimonolith4.transform.RotateAround(position1, Vector3.up, -55 * Time.deltaTime);
+            minimonolith4.transform.RotateAround(pivot, Vector3.up, -55 * Time.deltaTime);
         }
         if (minimonolith5 != null)
         {
-            minimonolith5.transform.RotateAround(position1, Vector3.up, 45 * Time.deltaTime);
+            minimonolith5.transform.RotateAround(pivot, Vector3.up, 45 * Time.deltaTime);
         }
         if (minimonolith6 != null)
         {
-            minimonolith6.transform.RotateAround(position1, Vector3.up, -45 * Time.deltaTime);
+            minimonolith6.transform.RotateAround(pivot, Vector3.up, -45 * Time.deltaTime);
         }
     }
 }
