@@ -27,8 +27,7 @@ public class SpawnEnnemy : MonoBehaviour
             // Only distance to player one matters. The timer keeps counting below zero until that
             // player comes within 100 units, and then a spawn happens at once.
             PlayerController player = PlayerController.Instances[0];
-            Vector3 temp = player.transform.position - transform.position;
-            float dist = temp.magnitude;
+            float dist = (player.transform.position - transform.position).magnitude;
             if (dist < 100)
             {
                 // About 20% slimes and the rest skeletons. Each spawn gets 1 to 4 inputs, since
