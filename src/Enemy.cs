@@ -76,7 +76,7 @@ public class Enemy : MonoBehaviour
         enemyBody = GetComponent<Rigidbody>();
 
         // Squared once so Update can compare squared distances without a square root.
-        visionRangeSquared = (visionRange * visionRange);
+        visionRangeSquared = visionRange * visionRange;
 
         // A combo set in the inspector is kept; otherwise one is generated.
         if (inputRequired == null || inputRequired.Length == 0)
@@ -318,7 +318,7 @@ public class Enemy : MonoBehaviour
                 // constraints are freed and it moves to the "Dead" layer.
                 this.enabled = false;
                 animator.Rebind();
-                comboPanel.gameObject.SetActive(false);
+                comboPanel.SetActive(false);
                 enemyBody.constraints = RigidbodyConstraints.None;
                 gameObject.layer = LayerMask.NameToLayer("Dead");
                 // Pushes away from the player with a slight upward bias. A horizontal offset of

@@ -47,7 +47,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
         internal readonly List<Component> components = new List<Component>();
         internal bool inScene = true;
 
