@@ -66,7 +66,7 @@ public class EndGame : MonoBehaviour
         OnLifeUpdate.Invoke(life / totalLife);
     }
 
-    private System.Collections.IEnumerator WaitBeforeTraveling()
+    private IEnumerator WaitBeforeTraveling()
     {
         // Cuts to gameplay after the intro shot. Ready becomes true 10 s later, so Win has no
         // effect before then.
@@ -123,7 +123,7 @@ public class EndGame : MonoBehaviour
         }
     }
 
-    public System.Collections.IEnumerator FadeWinScreen()
+    public IEnumerator FadeWinScreen()
     {
         themeboss.GetComponent<AudioSource>().enabled = false;
         themewin.GetComponent<AudioSource>().enabled = true;
@@ -150,7 +150,7 @@ public class EndGame : MonoBehaviour
         SceneManager.LoadScene(scene.name);
     }
 
-    public System.Collections.IEnumerator FadeScreen(bool fromDeath)
+    public IEnumerator FadeScreen(bool fromDeath)
     {
         yield return new WaitForSecondsRealtime(4f);
 
